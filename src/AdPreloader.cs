@@ -11,6 +11,11 @@ public class AdPreloader : MonoBehaviour
         }
     }
 
+    public void Start()
+    {
+        Load();
+    }
+
     /// <summary>
     /// Runs once per app session thanks to the static flag; the first banner and interstitial come
     /// from the network AdController names as first.

@@ -158,6 +158,12 @@ public class ScoreManager : MonoBehaviour
             gameController.RestartGame();
             _currentScore = 0;
             _scoreText.text = _currentScore.ToString();
+            // The rating window shows once a session at a restart, and never once the game is rated.
+            if (PlayerPrefsData.GetRatingWindowShowed() == 0 && PlayerPrefsData.GetRated() == 0)
+            {
+                _ratingWindow.SetActive(true);
+                PlayerPrefsData.SaveRatingWindowShowed();
+            }
         }
     }
 
