@@ -23,7 +23,7 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => Alive(o);
         public static bool operator ==(Object a, Object b) => Alive(a) || Alive(b) ? ReferenceEquals(a, b) : true;
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public override bool Equals(object other) => other is Object o ? this == o : other == null && !Alive(this);
+        public override bool Equals(object other) => ReferenceEquals(this, other) || other == null && !Alive(this);
         public override int GetHashCode() => base.GetHashCode();
 
         public static void Destroy(Object obj)
