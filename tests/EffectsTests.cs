@@ -35,10 +35,12 @@ public class EffectsTests : Session
             colors.Add(Get<SpriteRenderer>("Background").color);
         }
         Assert.True(colors.Count > 1);
+        var net = Get<NetController>("Basket");
+        net.PlayCanasta();
         Printed();
-        Do("hit Basket", "wait 0.5");
+        net.PlayGolpe();
         Assert.DoesNotContain("golpe", Printed());
-        Do("hit Basket");
+        Do("wait 0.5", "hit Basket");
         Assert.Contains("[animation] Basket: golpe", Printed());
         Assert.Equal(start, camera.position);
 

@@ -15,9 +15,13 @@ public class PlayTests : Session
         Assert.Equal(HoopOnRight, Ball.velocity.x > 0);
         Assert.True(Ball.velocity.y > 0);
 
-        Ball.transform.position = new Vector3(4.1f, 1f, 0f);
-        Do("wait 0.02");
-        Assert.Equal(HoopOnRight ? -2.75f : 2.75f, Ball.transform.position.x);
+        for (int edge = 0; edge < 4; edge++)
+        {
+            if (edge == 2) Get<BasketController>("Hoop").InvertBool();
+            Ball.transform.position = new Vector3(edge % 2 == 0 ? 4.1f : -4.1f, 1f, 0f);
+            Do("wait 0.02");
+            Assert.Equal(HoopOnRight ? -2.75f : 2.75f, Ball.transform.position.x);
+        }
     }
 
     [Fact]
@@ -35,6 +39,9 @@ public class PlayTests : Session
         Do("wait 0.7");
         Assert.True(Get<Collider2D>("Canasta").enabled);
         Assert.Equal(side ? -2.72f : 2.72f, Scenes.Get("Hoop").transform.position.x, 2);
+        Basket();
+        Do("wait 0.2");
+        Assert.Equal(side ? 2.72f : -2.72f, Scenes.Get("Hoop").transform.position.x, 2);
     }
 
     [Fact]
