@@ -99,7 +99,7 @@ public static class Commands
         var hoop = Scenes.Get("Hoop");
         if (hoop) parts.Add("hoop " + (hoop.GetComponent<BasketController>().isOnright ? "right" : "left"));
         if (Scenes.Get("Lamp0")) parts.Add("lamps " + Enumerable.Range(0, 11).Count(i => Scenes.Get("Lamp" + i).GetComponent<Light>().enabled));
-        var shown = new[] { "RewardedWindow", "RatingWindow", "BoxPanel" }.Where(w => Scenes.Get(w)?.activeInHierarchy == true).ToList();
+        var shown = new[] { "FadeImage", "RewardedWindow", "RatingWindow", "BoxPanel" }.Where(w => Scenes.Get(w)?.activeInHierarchy == true).ToList();
         if (shown.Contains("BoxPanel"))
         {
             var card = Scenes.Get("Card").GetComponent<Image>().sprite;
