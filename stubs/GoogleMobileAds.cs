@@ -68,52 +68,58 @@ namespace GoogleMobileAds.Api
         }, e => OnAdFailedToLoad?.Invoke(this, e));
     }
 
-    public class InterstitialAd
+    /// <summary>What the full-screen formats share: a load that ends on a later frame, and the loaded state.</summary>
+    public abstract class FullScreenAd
     {
         private bool loaded;
-        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
+        public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        public InterstitialAd(string adUnitId) { }
+        public bool IsLoaded() => loaded;
 
-        public void LoadAd(AdRequest request) => AdNetwork.Load(() =>
+        protected void Load() => AdNetwork.Load(() =>
         {
             loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }, e => OnAdFailedToLoad?.Invoke(this, e));
 
-        public bool IsLoaded() => loaded;
+        /// <summary>Takes the loaded ad to show it; false when none is loaded.</summary>
+        protected bool Take()
+        {
+            bool was = loaded;
+            loaded = false;
+            return was;
+        }
+    }
+
+    public class InterstitialAd : FullScreenAd
+    {
+        public event EventHandler<EventArgs> OnAdOpening, OnAdClosed, OnAdLeavingApplication;
+
+        public InterstitialAd(string adUnitId) { }
+
+        public void LoadAd(AdRequest request) => Load();
 
         public void Show()
         {
-            if (!loaded) return;
-            loaded = false;
+            if (!Take()) return;
             Console.WriteLine("[AdMob] interstitial shown; the viewer closes it");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
 
-    public class RewardBasedVideoAd
+    public class RewardBasedVideoAd : FullScreenAd
     {
-        private bool loaded;
         public static RewardBasedVideoAd Instance { get; internal set; } = new RewardBasedVideoAd();
-        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdStarted, OnAdClosed, OnAdLeavingApplication;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdOpening, OnAdStarted, OnAdClosed, OnAdLeavingApplication;
         public event EventHandler<Reward> OnAdRewarded;
 
-        public void LoadAd(AdRequest request, string adUnitId) => AdNetwork.Load(() =>
-        {
-            loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
-        }, e => OnAdFailedToLoad?.Invoke(this, e));
-
-        public bool IsLoaded() => loaded;
+        public void LoadAd(AdRequest request, string adUnitId) => Load();
 
         public void Show()
         {
-            if (!loaded) return;
-            loaded = false;
+            if (!Take()) return;
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdStarted?.Invoke(this, EventArgs.Empty);
             if (AdNetwork.ViewerClosesEarly)
