@@ -91,9 +91,11 @@ public static class Commands
     public static string Status()
     {
         var parts = new System.Collections.Generic.List<string> { SceneManager.GetActiveScene().name };
-        if (Text("Score") != null) parts.Add("score " + Text("Score"));
-        if (Text("Best") != null) parts.Add(Text("Best"));
-        if (Text("Coins") != null) parts.Add("coins " + Text("Coins"));
+        foreach (var (label, name) in new[] { ("score ", "Score"), ("", "Best"), ("coins ", "Coins") })
+        {
+            string text = Text(name);
+            if (text != null) parts.Add(label + text);
+        }
         var bar = Scenes.Get("TimeBar");
         if (bar) parts.Add("time " + bar.GetComponent<Image>().fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
         var hoop = Scenes.Get("Hoop");
