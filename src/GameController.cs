@@ -71,13 +71,12 @@ public class GameController : MonoBehaviour
 
     public void RestartGame()
     {
+        // After the first game each restart uses a 30 s limit instead of 20.
+        playTime = 30f;
         currentPlaytime = playTime;
         ball.ResetPosition();
         playing = true;
         coroutinePlaying = false;
-
-        // After the first game each restart uses a 30 s limit instead of 20.
-        playTime = 30f;
     }
 
     public void ContinueGame()

@@ -55,6 +55,7 @@ public class PlayTests : Session
         string printed = Printed();
         Assert.Equal(4, printed.Split("[sound] finalCount").Length - 1); // at 3, 2, 1 and 0 s left
         Assert.Contains("[sound] whistle", printed);
+        Assert.Contains("time 0.90 |", Do("video skip", "wait 3")); // the restart refills a 30 s limit
     }
 
     [Fact]
@@ -152,7 +153,7 @@ public class PlayTests : Session
         Assert.StartsWith("GameScene | score 0 | Best: 2 |", Do("video skip", "wait 0.02"));
 
         Printed();
-        Assert.DoesNotContain("RewardedWindow", Do("wait 20"));
+        Assert.DoesNotContain("RewardedWindow", Do("wait 30"));
         Assert.Contains("[sound] whistle", Printed());
     }
 }
