@@ -82,8 +82,9 @@ public class ScoreManager : MonoBehaviour
                 LeanTween.scale(_bestScoreText.rectTransform, Vector3.one, 0.25f);
             });
         }
-        // Snaps the reward image back to its start before a new float-up, so an earlier tween that
-        // has not finished does not leave it out of place.
+        // Cancels an earlier float-up that has not finished and snaps the reward image back to its
+        // start, so the old tween neither leaves it out of place nor hides the new reward.
+        LeanTween.cancel(_rewardImage.gameObject);
         ResetRewardPosition();
         ShowReward(perfectShot, perfectCount);
     }

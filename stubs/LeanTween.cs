@@ -98,6 +98,9 @@ public static class LeanTween
         return Add(rectTransform.gameObject, time, p => image.color.a = from + (to - from) * p);
     }
 
+    /// <summary>Drops every tween of the object, with no completion.</summary>
+    public static void cancel(GameObject gameObject) => tweens.RemoveAll(tween => tween.target == gameObject);
+
     internal static void Advance(float deltaTime)
     {
         foreach (var tween in tweens.ToList())
