@@ -92,6 +92,8 @@ public class AdsManager : MonoBehaviour
 
     public void RequestBannerFacebook()
     {
+        // The view this replaces, failed or shown, is released first.
+        bannerViewFacebook?.Dispose();
         bannerViewFacebook = new AdView(bannerFBId, AudienceNetwork.AdSize.BANNER_HEIGHT_50);
         bannerViewFacebook.Register(gameObject);
 
@@ -131,6 +133,7 @@ public class AdsManager : MonoBehaviour
     public void RequestInterstitialFacebook()
     {
         Debug.Log("CARGANDO FACEBOOK");
+        interstitialFacebook?.Dispose();
         interstitialFacebook = new AudienceNetwork.InterstitialAd(interstitialFBId);
 
         interstitialFacebook.Register(gameObject);
@@ -189,6 +192,9 @@ public class AdsManager : MonoBehaviour
 
         string adId = bannerId;
 
+        // The view this replaces, failed or shown, is destroyed first.
+        this.bannerView?.Destroy();
+
         // Create a banner view at the bottom of the screen.
         this.bannerView = new BannerView(adId, GoogleMobileAds.Api.AdSize.SmartBanner, AdPosition.Bottom);
 
@@ -213,6 +219,7 @@ public class AdsManager : MonoBehaviour
         this.showingAdmob = true;
         string adId = interstitialId;
 
+        this.interstitial?.Destroy();
         this.interstitial = new GoogleMobileAds.Api.InterstitialAd(adId);
 
         // Called when an ad request has successfully loaded.

@@ -38,7 +38,7 @@ namespace AudienceNetwork
         public void Dispose() { }
     }
 
-    public class InterstitialAd
+    public class InterstitialAd : IDisposable
     {
         private bool loaded;
         public Action<string> InterstitialAdDidFailWithError;
@@ -63,6 +63,8 @@ namespace AudienceNetwork
             interstitialAdDidClose?.Invoke();
             return true;
         }
+
+        public void Dispose() => loaded = false;
     }
 }
 

@@ -66,6 +66,8 @@ namespace GoogleMobileAds.Api
             Console.WriteLine("[AdMob] banner shown at the bottom");
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }, e => OnAdFailedToLoad?.Invoke(this, e));
+
+        public void Destroy() { }
     }
 
     /// <summary>What the full-screen formats share: a load that ends on a later frame, and the loaded state.</summary>
@@ -99,6 +101,9 @@ namespace GoogleMobileAds.Api
         public InterstitialAd(string adUnitId) { }
 
         public void LoadAd(AdRequest request) => Load();
+
+        /// <summary>Releases the ad: a loaded one can no longer be shown.</summary>
+        public void Destroy() => Take();
 
         public void Show()
         {
