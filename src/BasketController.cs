@@ -60,8 +60,7 @@ public class BasketController : MonoBehaviour
         }
 
         float randHeight = Random.Range(minHeight, maxHeight);
-        var nPos = new Vector3(rPos, randHeight, 0f);
-        transform.position = nPos;
+        transform.position = new Vector3(rPos, randHeight, 0f);
     }
 
     public void InvertBool()
@@ -93,17 +92,15 @@ public class BasketController : MonoBehaviour
 
     private void SpawnOnLeft()
     {
-        float xPos = leftX - 5f;
         float randHeight = Random.Range(minHeight, maxHeight);
-        var nPos = new Vector3(xPos, randHeight, 0f);
-        transform.position = nPos;
+        transform.position = new Vector3(leftX - 5f, randHeight, 0f);
         transform.Rotate(Vector3.up, 180f);
         Invoke("MoveRight", 0.1f);
     }
 
     private void MoveRight()
     {
-        LeanTween.moveLocalX(gameObject, -2.72f, execTime);
+        LeanTween.moveLocalX(gameObject, leftX, execTime);
         // Colliders come back only once the hoop is arriving, so the ball cannot score while it
         // moves.
         SetColliders(true);
@@ -111,17 +108,15 @@ public class BasketController : MonoBehaviour
 
     private void SpawnOnRight()
     {
-        float xPos = rightX + 5f;
         float randHeight = Random.Range(minHeight, maxHeight);
-        var nPos = new Vector3(xPos, randHeight, 0f);
-        transform.position = nPos;
+        transform.position = new Vector3(rightX + 5f, randHeight, 0f);
         transform.Rotate(Vector3.up, 180f);
         Invoke("MoveLeft", 0.1f);
     }
 
     private void MoveLeft()
     {
-        LeanTween.moveLocalX(gameObject, 2.72f, execTime);
+        LeanTween.moveLocalX(gameObject, rightX, execTime);
         SetColliders(true);
     }
 }
