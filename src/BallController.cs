@@ -95,23 +95,19 @@ public class BallController : MonoBehaviour
     {
         if (transform.position.x > 4f && basketController.isOnright)
         {
-            var xPos = new Vector3(-2.75f, transform.position.y, 0f);
-            transform.position = xPos;
+            transform.position = new Vector3(-2.75f, transform.position.y, 0f);
         }
         else if (transform.position.x < -4f && !basketController.isOnright)
         {
-            var xPos = new Vector3(2.75f, transform.position.y, 0f);
-            transform.position = xPos;
+            transform.position = new Vector3(2.75f, transform.position.y, 0f);
         }
         else if (transform.position.x > 4f && !basketController.isOnright)
         {
-            var xPos = new Vector3(2.75f, transform.position.y, 0f);
-            transform.position = xPos;
+            transform.position = new Vector3(2.75f, transform.position.y, 0f);
         }
         else if (transform.position.x < -4f && basketController.isOnright)
         {
-            var xPos = new Vector3(-2.75f, transform.position.y, 0f);
-            transform.position = xPos;
+            transform.position = new Vector3(-2.75f, transform.position.y, 0f);
         }
     }
 
