@@ -190,13 +190,11 @@ public class AdsManager : MonoBehaviour
     {
         //banner
 
-        string adId = bannerId;
-
         // The view this replaces, failed or shown, is destroyed first.
         this.bannerView?.Destroy();
 
         // Create a banner view at the bottom of the screen.
-        this.bannerView = new BannerView(adId, GoogleMobileAds.Api.AdSize.SmartBanner, AdPosition.Bottom);
+        this.bannerView = new BannerView(bannerId, GoogleMobileAds.Api.AdSize.SmartBanner, AdPosition.Bottom);
 
         // Called when an ad request has successfully loaded.
         bannerView.OnAdLoaded += HandleAdLoaded;
@@ -217,10 +215,9 @@ public class AdsManager : MonoBehaviour
     {
         Debug.Log("CARGANDO ADMOB");
         this.showingAdmob = true;
-        string adId = interstitialId;
 
         this.interstitial?.Destroy();
-        this.interstitial = new GoogleMobileAds.Api.InterstitialAd(adId);
+        this.interstitial = new GoogleMobileAds.Api.InterstitialAd(interstitialId);
 
         // Called when an ad request has successfully loaded.
         this.interstitial.OnAdLoaded += HandleInterstitialLoaded;
@@ -244,8 +241,7 @@ public class AdsManager : MonoBehaviour
 
     public void RequestRewardBasedVideo()
     {
-        string adId = videoId;
-        this.rewardBasedVideo.LoadAd(createAdRequest(), adId);
+        this.rewardBasedVideo.LoadAd(createAdRequest(), videoId);
     }
 
     public void ShowInterstitial()
