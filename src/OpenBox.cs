@@ -192,8 +192,7 @@ public class OpenBox : MonoBehaviour {
     }
     void SetAzulOdds()
     {
-        // weirdQty equals 10 here, so the blue and black boxes give 10, 11 or 12 cards.
-        SetRewards(weirdQty, 11, 12);
+        SetRewards(10, 11, 12);
         classicOdds = 0;
         crazyOdds = 0;
         weirdOdds = 0;
@@ -202,7 +201,7 @@ public class OpenBox : MonoBehaviour {
     }
     void SetNegraOdds()
     {
-        SetRewards(weirdQty, 11, 12);
+        SetRewards(10, 11, 12);
         classicOdds = 1;
         crazyOdds = 0;
         weirdOdds = 0;
@@ -285,9 +284,7 @@ public class OpenBox : MonoBehaviour {
     /// </summary>
     private int FindReward(int qty, int minId)
     {
-        int rewardIndex = 0;
-
-        rewardIndex = Random.Range(1, qty + 1);
+        int rewardIndex = Random.Range(1, qty + 1);
         ItemsController.AddCards((rewardIndex - 1) + minId, 1);
         return rewardIndex;
     }
