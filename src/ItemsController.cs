@@ -17,7 +17,7 @@ public static class ItemsController  {
     public static int BackgroundSelected;
 
     /* Carga el json con el listado de items limpio o con las cantidades obtenidas con anterioridad en caso de haber
-     * comenzado el juego, luego enviarÃ¡ a guardar el paquete de items */
+     * comenzado el juego, luego enviará a guardar el paquete de items */
     public static void LoadItems()
     {
         loadedCards = new List<int>();
@@ -71,7 +71,7 @@ public static class ItemsController  {
         }
     }
 
-    //agrega cartas a la cantidad total de cartas en posiciÃ³n dada
+    //agrega cartas a la cantidad total de cartas en posición dada
     public static void AddCards(int index, int cards)
     {
         // Must be called after LoadItems. The index must already exist, because the lists never
@@ -80,7 +80,7 @@ public static class ItemsController  {
         Save();
     }
 
-    //establece cartas al cantidad total de cartas en posiciÃ³n dada
+    //establece cartas al cantidad total de cartas en posición dada
     public static void SetCard(int index, int cards)
     {
         loadedCards[index] = cards; 
