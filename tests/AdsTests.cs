@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Jobs 1, 10, 11 and 15: the start, ads, the rating window, cross-sell data.</summary>
+/// <summary>The start, ads, the rating window, cross-sell data.</summary>
 public class AdsTests : Session
 {
     /// <summary>A game over with no points, which restarts the game.</summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 12 to 14: the fade overlay, the effects, the saved settings.</summary>
+/// <summary>The fade overlay, the effects, the saved settings.</summary>
 public class EffectsTests : Session
 {
     [Fact]

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 6 to 9: coins, items, boxes, the daily box; then the box rules.</summary>
+/// <summary>Coins, items, boxes, the daily box; then the box rules.</summary>
 public class ItemsTests : Session
 {
     static readonly Dictionary<string, int> firstId = new Dictionary<string, int>

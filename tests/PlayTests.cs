@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 2 to 5: tap, basket, countdown, game over; then the rules they rest on.</summary>
+/// <summary>Tap, basket, countdown, game over; then the rules they rest on.</summary>
 public class PlayTests : Session
 {
     static Rigidbody2D Ball => Get<Rigidbody2D>("Ball");
